@@ -18,6 +18,9 @@ public static class Scenes {
 	static void Build(string name) {
 		switch (name) {
 			case "MenuScene": Menu(); break;
+			case "Inicio09": Add<Inicio>("Inicio"); break;
+			case "Robot09": Robot(); break;
+			case "Victoria09": Add<Victoria>("Victoria"); break;
 		}
 	}
 
@@ -50,5 +53,24 @@ public static class Scenes {
 		cursors.normalclick = new Texture2D { name = "normalclick" };
 		cursors.hand = new Texture2D { name = "hand" };
 		cursors.handclick = new Texture2D { name = "handclick" };
+	}
+
+	// The tower's 9 cells are centred on x -4.17, where the robot lands when it crushes it: blocks
+	// pieza<level>_<i> in rows 0.4 apart, one 0.4 step apart. The robot stands on the right; its
+	// pieces' positions here are the assembled pose, near where Robot puts them detached.
+	static void Robot() {
+		Add<Robot>("Robot");
+		GameObject root = Obj("raiz");
+		for (int level = 1; level <= 15; level++)
+			for (int i = 1; i <= 3 - (level - 1) / 5; i++)
+				Sprite("pieza" + level + "_" + i, -5.77f + 0.4f * (i - 1), -3.8f + 0.4f * (level - 1), root);
+		GameObject robot = Sprite("robot", 2.1f, -0.6f).gameObject;
+		Sprite("robot-cabeza", 2.1f, 0.5f, robot);
+		Sprite("robot-brazo-dcho", 1.4f, -0.5f, robot);
+		Sprite("robot-brazo-izdo", 2.8f, -0.5f, robot);
+		Sprite("robot-piernas", 2.1f, -1.6f, robot);
+		Sprite("ko-bloques", -4.17f, 0);
+		Sprite("ko-robot", 2.1f, 1.5f);
+		Sprite("boton-reintentar", 0, -3);
 	}
 }

@@ -96,15 +96,24 @@ namespace UnityEngine {
 		internal bool awoken, started;
 	}
 
+	/// <summary>Its position follows its parent's (rotation and scale aside).</summary>
 	public class Transform : Component {
-		public Vector3 position;
+		Vector3 localPosition;
+		public Vector3 position {
+			get => parent == null ? localPosition : parent.position + localPosition;
+			set => localPosition = parent == null ? value : value - parent.position;
+		}
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Vector3 eulerAngles;
 		public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 		public Quaternion rotation;
 		public Transform parent { get; private set; }
 
-		public void SetParent(Transform parent) => this.parent = parent;
+		public void SetParent(Transform parent) {
+			Vector3 world = position;
+			this.parent = parent;
+			position = world;
+		}
 		public void Translate(Vector3 translation) => position += translation;
 
 		public void SetPositionAndRotation(Vector3 position, Quaternion rotation) {
