@@ -45,14 +45,13 @@ public static class Program {
 	static GameObject Find(string name) =>
 		GameObject.Find(name.Replace('_', ' ')) ?? GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
 
-	/// <summary>What a UI button's OnClick does: a public method of a component on the object.</summary>
+	/// <summary>What a UI button's OnClick does: a public method of a component on the object, run in a frame.</summary>
 	public static void Call(GameObject target, string method, string arg) {
 		foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>()) {
 			MethodInfo m = b.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1));
 			if (m == null) continue;
 			object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-			m.Invoke(b, args);
-			Engine.Frame();
+			Engine.Frame(() => m.Invoke(b, args));
 			return;
 		}
 		throw new ArgumentException($"no public {method} on {target.name}");

@@ -21,6 +21,9 @@ public static class Scenes {
 			case "Inicio09": Add<Inicio>("Inicio"); break;
 			case "Robot09": Robot(); break;
 			case "Victoria09": Add<Victoria>("Victoria"); break;
+			case "Inicio10": Add<InicioCtrl>("InicioCtrl"); Music(); break;
+			case "Seleccion10": Selection(); break;
+			case "Juego10": Ship(); break;
 		}
 	}
 
@@ -38,6 +41,19 @@ public static class Scenes {
 		SpriteRenderer sr = Add<SpriteRenderer>(name, x, y, parent);
 		sr.sprite = new Sprite { name = name };
 		return sr;
+	}
+
+	static AudioSource Music() {
+		AudioSource music = Add<AudioSource>("musica");
+		music.Play();
+		return music;
+	}
+
+	static Collider2D Box(GameObject g, float width, float height, string tag = "Untagged") {
+		g.tag = tag;
+		Collider2D box = g.AddComponent<Collider2D>();
+		box.size = new Vector2(width, height);
+		return box;
 	}
 
 	static void Menu() {
@@ -72,5 +88,40 @@ public static class Scenes {
 		Sprite("ko-bloques", -4.17f, 0);
 		Sprite("ko-robot", 2.1f, 1.5f);
 		Sprite("boton-reintentar", 0, -3);
+	}
+
+	// Markers btn-v, btn-d, btn-e and the buttons of each choice, one row each.
+	static void Selection() {
+		Add<SeleccionCtrl>("SeleccionCtrl");
+		Music();
+		string[] choices = { "velocidad", "distractor", "escenario" };
+		for (int row = 0; row < 3; row++) {
+			Sprite("btn-" + choices[row][0], -4, 2 - 2 * row);
+			for (int i = 1; i <= 3; i++) Sprite(choices[row] + "-" + i, -2 + 2 * i, 2 - 2 * row);
+		}
+	}
+
+	// Lanes at y -2.16, -0.66 and 0.84; the ship on the bottom one, left of centre.
+	static void Ship() {
+		JuegoCtrl game = Add<JuegoCtrl>("JuegoCtrl");
+		GameObject[][] backgrounds = { game.fondoNivel1, game.fondoNivel2, game.fondoNivel3 };
+		for (int n = 0; n < 3; n++)
+			for (int i = 0; i < 2; i++) backgrounds[n][i] = Sprite("fondo" + (n + 1) + "-" + (i + 1), 10.24f * i).gameObject;
+		for (int n = 1; n <= 3; n++) Box(Sprite("final" + n, 5.52f, -0.66f).gameObject, 1, 4.5f, "final");
+		Sprite("dlg-fin");
+		Add<Text>("txt-fin");
+		Sprite("btn-fin", -1, -2);
+		Sprite("btn-volver", 1, -2);
+		Sprite("fuego1", -4, -2.16f);
+		Sprite("fuego2", -4, -2.16f);
+		Sprite("alerta", 0, 3);
+		NaveCtrl ship = Sprite("nave", -3, -2.16f).gameObject.AddComponent<NaveCtrl>();
+		ship.juego = game;
+		Box(ship.gameObject, 1.2f, 0.6f);
+		Box(Sprite("gema-ok", 0, 20).gameObject, 0.5f, 0.5f, "gemaOk");
+		Box(Sprite("gema-ko", 0, 30).gameObject, 0.5f, 0.5f, "gemaKo");
+		Add<Text>("txt-puntuacion", -4, 3.5f);
+		Add<Text>("txt-ordenes", 4, 3.5f);
+		Music();
 	}
 }
