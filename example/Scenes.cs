@@ -24,6 +24,7 @@ public static class Scenes {
 			case "Inicio10": Add<InicioCtrl>("InicioCtrl"); Music(); break;
 			case "Seleccion10": Selection(); break;
 			case "Juego10": Ship(); break;
+			case "Mariposas": Butterflies(); break;
 		}
 	}
 
@@ -122,6 +123,23 @@ public static class Scenes {
 		Box(Sprite("gema-ko", 0, 30).gameObject, 0.5f, 0.5f, "gemaKo");
 		Add<Text>("txt-puntuacion", -4, 3.5f);
 		Add<Text>("txt-ordenes", 4, 3.5f);
+		Music();
+	}
+
+	static void Butterflies() {
+		Add<Juego>("Juego");
+		GameObject dialogs = Obj("Diálogos");
+		GameObject phase = Sprite("Diálogo fase", 0, 0, dialogs).gameObject;
+		for (int i = 1; i <= 4; i++) Add<Text>("Fase " + i, 0, 1, phase).text = "Fase " + i;
+		Sprite("Botón Jugar", 0, -2, phase);
+		Add<Text>("Texto", 0, 0, Sprite("Diálogo resultados", 0, 0, dialogs).gameObject);
+		Sprite("Diálogo fin", 0, 0, dialogs);
+		Sprite("Diálogo ko", 0, 0, dialogs);
+		Sprite("Red");
+		Add<Text>("Intentos", -4, 3.5f);
+		Add<Text>("Tiempo reacción", 4, 3.5f);
+		foreach (string colour in new[] { "amarilla", "roja", "azul" }) Sprite("Mariposa " + colour).gameObject.AddComponent<Mariposa>();
+		Sprite("Hoja").gameObject.AddComponent<Hoja>();
 		Music();
 	}
 }

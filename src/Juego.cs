@@ -171,6 +171,10 @@ public class Juego : MonoBehaviour {
 		}
 	}
 
+	public void Jugar () {
+		DialogoFase(false);
+	}
+
 	public void CierraResultados () {
 		DialogoResultados(false);
 		// After the fourth phase fase is 5, which leads to the end dialog.
@@ -207,12 +211,12 @@ public class Juego : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rounds to hundredths and uses a comma decimal mark, e.g. 0.5 gives "0,50s" and 1.234 gives
-	/// "1,23s".
+	/// Rounds to hundredths and uses a comma decimal mark, e.g. 0.5 gives "0,50s", 1 gives "1,00s"
+	/// and 1.234 gives "1,23s".
 	/// </summary>
 	private string FormateaTiempo (float tiempo) {
 		float tr=Mathf.Round(tiempo*100);
-		return ((tr/100)+((tr%10)==0 ? "0" : ""))
+		return (tr/100).ToString("0.00", CultureInfo.InvariantCulture)
 			.Replace(".", ",")+"s";
 	}
 
