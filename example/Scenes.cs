@@ -25,6 +25,8 @@ public static class Scenes {
 			case "Seleccion10": Selection(); break;
 			case "Juego10": Ship(); break;
 			case "Mariposas": Butterflies(); break;
+			case "Nivel1": case "Nivel2": Maze(name == "Nivel1"); break;
+			case "Tutorial": Tutorials(); break;
 		}
 	}
 
@@ -141,5 +143,70 @@ public static class Scenes {
 		foreach (string colour in new[] { "amarilla", "roja", "azul" }) Sprite("Mariposa " + colour).gameObject.AddComponent<Mariposa>();
 		Sprite("Hoja").gameObject.AddComponent<Hoja>();
 		Music();
+	}
+
+	// The player starts at the origin: coins and the goal to the right, the control zones upward
+	// (each one switches the axes), the bomb and the electric hazard downward, the mover to the left.
+	static void Maze(bool followCamera) {
+		LevelManager level = Add<LevelManager>("LevelManager");
+		GameObject controls = Obj("Controles_UI", 0, 4);
+		level.controlOneUI = Sprite("Control1", 0, 4, controls).gameObject;
+		level.controlTwoUI = Sprite("Control2", 0, 4, controls).gameObject;
+		level.controlThreeUI = Sprite("Control3", 0, 4, controls).gameObject;
+		level.controlFourUI = Sprite("Control4", 0, 4, controls).gameObject;
+		level.gameOverMenu = Sprite("GameOver").gameObject;
+		level.coinTextGameOver = Add<Text>("MonedasGameOver", 0, 0, level.gameOverMenu);
+		level.gameCompletedUI = Sprite("Completado").gameObject;
+		level.coinTextGameCompleted = Add<Text>("MonedasCompletado", 0, 0, level.gameCompletedUI);
+		level.coinText = Add<Text>("Monedas", -5, 4);
+		level.timeText = Add<Text>("Tiempo", 5, 4);
+		level.HearthUI = Add<Image>("Corazones", -3, 4);
+		level.maxhealth = 3;
+		level.HeartSprites = new Sprite[level.maxhealth + 1];
+		for (int i = 0; i <= level.maxhealth; i++) level.HeartSprites[i] = new Sprite { name = "corazones" + i };
+		level.coinSound = Add<AudioSource>("coinSound");
+		level.heartSound = Add<AudioSource>("heartSound");
+		level.bombSound = Add<AudioSource>("bombSound");
+		level.electricSound = Add<AudioSource>("electricSound");
+		level.levelMusic = Music();
+		level.levelMusic.name = "levelMusic";
+		level.gameOverMusic = Add<AudioSource>("gameOverMusic");
+		level.gameCompletedSound = Add<AudioSource>("gameCompletedSound");
+
+		GameObject player = Sprite("Player").gameObject;
+		player.AddComponent<PlayerController>().speed = 3;
+		player.AddComponent<Rigidbody2D>();
+		player.AddComponent<Animator>();
+		Box(player, 0.8f, 0.8f, "Player");
+		Box(Sprite("Moneda1", 2, 0).gameObject, 0.5f, 0.5f).gameObject.AddComponent<Coin>().coinValue = 1;
+		Box(Sprite("Moneda2", 3, 0).gameObject, 0.5f, 0.5f).gameObject.AddComponent<Coin>().coinValue = 5;
+		Box(Sprite("Meta", 6, 0).gameObject, 1, 1).gameObject.AddComponent<LevelCompleted>();
+		for (int n = 2; n <= 4; n++) Box(Sprite("Zona" + n, 0, 3 * (n - 1)).gameObject, 2, 0.5f, "control" + n);
+		Box(Sprite("Bomba", 0, -3).gameObject, 0.5f, 0.5f).gameObject.AddComponent<HurtPlayer>().damageToGive = 1;
+		Box(Sprite("Electricidad", 0, -6).gameObject, 2, 0.5f).gameObject.AddComponent<ElectrifyPlayer>().damageToGive = level.maxhealth;
+		MovingObjects mover = Add<MovingObjects>("Plataforma", -4.5f);
+		mover.moveSpeed = 1;
+		mover.startPoint = Obj("Sierra-inicio", -6, 0, mover.gameObject).transform;
+		mover.endPoint = Obj("Sierra-fin", -3, 0, mover.gameObject).transform;
+		mover.objectToMove = Sprite("Sierra", -6, 0, mover.gameObject).gameObject;
+		Box(mover.objectToMove, 0.6f, 0.6f);
+		HurtPlayerMoving saw = mover.objectToMove.AddComponent<HurtPlayerMoving>();
+		saw.damageToGive = 1;
+		saw.Parent = mover.gameObject;
+
+		Camera camera = Add<Camera>("Main Camera");
+		camera.transform.position = new Vector3(0, 0, -10);
+		if (followCamera) camera.gameObject.AddComponent<CameraFollow>().target = player.transform;
+		else {
+			CameraController trail = camera.gameObject.AddComponent<CameraController>();
+			(trail.target, trail.followAhead, trail.smoothing) = (player, 2, 2);
+		}
+	}
+
+	static void Tutorials() {
+		Tutorial tutorial = Add<Tutorial>("Tutorial");
+		(tutorial.stepOne, tutorial.stepTwo, tutorial.stepThree, tutorial.stepFour) = (Sprite("Paso1").gameObject, Sprite("Paso2").gameObject, Sprite("Paso3").gameObject, Sprite("Paso4").gameObject);
+		TutorialManager manager = Add<TutorialManager>("TutorialManager");
+		(manager.stepOne, manager.stepTwo, manager.steoThree) = (Sprite("PasoA").gameObject, Sprite("PasoB").gameObject, Sprite("PasoC").gameObject);
 	}
 }
