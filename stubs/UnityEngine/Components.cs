@@ -90,7 +90,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Cursor {
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) => Engine.cursor = texture;
@@ -107,7 +107,6 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HeaderAttribute : Attribute {
-		public readonly string header;
-		public HeaderAttribute(string header) { this.header = header; }
+		public HeaderAttribute(string header) { }
 	}
 }

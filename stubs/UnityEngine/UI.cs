@@ -37,7 +37,7 @@ namespace UnityEngine.SceneManagement {
 		public string name { get; internal set; }
 	}
 
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	/// <summary>LoadScene takes effect at the end of the frame; sceneLoaded then builds the scene.</summary>
 	public static class SceneManager {
