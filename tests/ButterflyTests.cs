@@ -6,18 +6,17 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class ButterflyTests {
 	static readonly Func<Mariposa, KeyCode?> Right = m => m.name == "Mariposa azul" ? null : m.izquierda ? KeyCode.LeftArrow : KeyCode.RightArrow;
 	static readonly Func<Mariposa, KeyCode?> Wrong = m => m.izquierda ? KeyCode.RightArrow : KeyCode.LeftArrow;
 
 	static void Open(int seed) {
-	 	UnityEngine.Random.InitState(seed);
+		UnityEngine.Random.InitState(seed);
 		Game.Open("Mariposas");
 	}
 
-	static bool Shown(string name) => GameObject.Find(name) != null;
-	static string Text(string name) => Game.Get<Text>(name).text;
 
 	/// <summary>Plays the phase (from its dialog, if open) until a dialog opens; each butterfly gets its key pressed after delay seconds.</summary>
 	static void PlayPhase(Func<Mariposa, KeyCode?> answer, float delay = 0.5f) {

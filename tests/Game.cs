@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is one static world.
@@ -15,6 +16,10 @@ static class Game {
 	}
 
 	public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+	public static bool Shown(string name) => GameObject.Find(name) != null;
+
+	public static string Text(string name) => Get<Text>(name).text;
 
 	public static void Call(string name, string method, string arg = null) => Program.Call(GameObject.Find(name), method, arg);
 }

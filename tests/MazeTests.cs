@@ -3,11 +3,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class MazeTests {
 	static Transform Player() => GameObject.Find("Player").transform;
-	static bool Shown(string name) => GameObject.Find(name) != null;
-	static string Text(string name) => Game.Get<Text>(name).text;
 	static string Hearts() => Game.Get<Image>("Corazones").sprite.name;
 
 	static void Walk(float h, float v, float seconds) {

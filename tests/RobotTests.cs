@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game;
 
 public class RobotTests {
 	static readonly string[] pieces = { "robot-cabeza", "robot-brazo-dcho", "robot-brazo-izdo", "robot-piernas" };
@@ -23,7 +24,6 @@ public class RobotTests {
 	// Relative to the robot, which shakes.
 	static Vector3 Pose(string piece) => GameObject.Find(piece).transform.position - GameObject.Find("robot").transform.position;
 
-	static bool Shown(string name) => GameObject.Find(name) != null;
 
 	[Fact]
 	public void TitleAndVictoryButtonsLoadTheirScenes() {

@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class ShipTests {
 	static JuegoCtrl Play(int speed, int presses = 2, int braking = 3, int scenery = 1, int seed = 1) {
@@ -14,7 +15,6 @@ public class ShipTests {
 		return Object.FindObjectOfType<JuegoCtrl>();
 	}
 
-	static string Text(string name) => Game.Get<Text>(name).text;
 	static float ShipY() => GameObject.Find("nave").transform.position.y;
 	static GameObject[] Gems() => Engine.ActiveObjects().Where(g => g.name.EndsWith("(Clone)")).ToArray();
 
