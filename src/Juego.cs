@@ -100,6 +100,7 @@ public class Juego : MonoBehaviour {
 		tUltimaHoja=0;
 		tProximaHoja=1.5f;
 		tRed=0;
+		pdfgenerado=false;
 		//Intentos
 		intentos=5;
 		textoIntentos.text="Intentos "+intentos;
@@ -111,6 +112,7 @@ public class Juego : MonoBehaviour {
 		this.pausa=pausa;
 		if(mariposaActual!=null)
 			mariposaActual.Pausa(pausa);
+		hoja.Pausa(pausa);
 	}
 
 	public void Sale () {
@@ -373,9 +375,9 @@ public class Juego : MonoBehaviour {
 		}
 
 		string dataString="";
-		// The file is written only on the first call in the session; later calls still open the
-		// desktop path.
-		if(!pdfgenerado) {
+		// The file is written only on the first call of each game; later calls still open the
+		// desktop path. WebGL keeps no file, so there the PDF is built on every call.
+		if(!pdfgenerado || Application.platform == RuntimePlatform.WebGLPlayer) {
 			// Check the platform to set the action accordingly
 			if(Application.platform == RuntimePlatform.WindowsEditor) {
 				// Create a file
@@ -385,6 +387,7 @@ public class Juego : MonoBehaviour {
 				try {
 					document.createPDF (Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop)+"/resultados.pdf");
 				} catch (Exception) {
+					return dataString;
 				}
 			} else {
 				// On other platforms the PDF is returned as a string for the WebGL window.

@@ -81,8 +81,15 @@ public class ButterflyTests {
 		Assert.Equal("Intentos 5", Text("Intentos"));
 	}
 
+	static string WritePdf() {
+		File.Delete("borra_esto.pdf");
+		Game.Call("Juego", "AbrePdf");
+		using (PdfDocument pdf = PdfDocument.Open("borra_esto.pdf"))
+			return string.Join(" ", pdf.GetPage(1).GetWords().Select(w => w.Text));
+	}
+
 	[Fact]
-	public void TheResultsPdfListsEachPhaseWithItsAverage() {
+	public void TheResultsPdfListsEachPhaseWithItsAverageAndIsWrittenAgainForANewGame() {
 		Open(4);
 		PlayPhase(Right, 1f);
 		foreach (var answer in new[] { Right, m => null, Right }) {
@@ -91,23 +98,24 @@ public class ButterflyTests {
 		}
 		Game.Call("Juego", "CierraResultados");
 		Assert.True(Shown("Diálogo fin"));
-		File.Delete("borra_esto.pdf");
-		Game.Call("Juego", "AbrePdf");
-		using (PdfDocument pdf = PdfDocument.Open("borra_esto.pdf")) {
-			string text = string.Join(" ", pdf.GetPage(1).GetWords().Select(w => w.Text));
-			// Phases 1 and 2 side by side, then their averages, then phases 3 and 4.
-			Assert.StartsWith("Resultados 1 1,00 s 1 0,50 s", text);
-			Assert.Contains("8 1,00 s 8 0,50 s 1,00 s 0,50 s 1 - ", text);
-			Assert.EndsWith(" x 0,50 s", text); // phase 3 had no press, so no average
-		}
-		Juego.pdfgenerado = false;
+		string text = WritePdf();
+		// Phases 1 and 2 side by side, then their averages, then phases 3 and 4.
+		Assert.StartsWith("Resultados 1 1,00 s 1 0,50 s", text);
+		Assert.Contains("8 1,00 s 8 0,50 s 1,00 s 0,50 s 1 - ", text);
+		Assert.EndsWith(" x 0,50 s", text); // phase 3 had no press, so no average
 		Application.platform = RuntimePlatform.WebGLPlayer;
 		try {
-			Game.Call("Juego", "AbrePdf");
+			Game.Call("Juego", "AbrePdf"); // opened again: WebGL has no file to fall back on
 			Assert.Contains("<iframe src=\"data:application/pdf;base64,JVBERi", Engine.evaluated);
 		} finally {
 			Application.platform = RuntimePlatform.WindowsEditor;
 		}
+		Game.Call("Juego", "Reinicia");
+		for (int phase = 1; phase <= 4; phase++) {
+			PlayPhase(m => null);
+			Game.Call("Juego", "CierraResultados");
+		}
+		Assert.StartsWith("Resultados 1 - 1 - ", WritePdf());
 	}
 
 	[Fact]
