@@ -137,9 +137,9 @@ public class JuegoCtrl : MonoBehaviour
         // second, so this gives 60 to 70 seconds of play. E.g. Velocidad 2, Random.value 0.5:
         // 65*2*0.3/3 = 13 rows.
         distanciaMax = Mathf.RoundToInt((60 + V_MANIOBRA * Random.value) * Globales.Velocidad * V_GEMAS / DIST_X_GEMAS);
-        // Seconds until the finish row spawns, minus 1.5. E.g. 13*3/(2*0.3) = 65, so the warning
-        // starts at 63.5 s.
-        tInicioAlerta = distanciaMax * DIST_X_GEMAS / (Globales.Velocidad * V_GEMAS) - 1.5f;
+        // Seconds until the finish row spawns, minus 1.5. The first row spawns at time zero, so
+        // e.g. (13-1)*3/(2*0.3) = 60, and the warning starts at 58.5 s.
+        tInicioAlerta = (distanciaMax - 1) * DIST_X_GEMAS / (Globales.Velocidad * V_GEMAS) - 1.5f;
 
         frenando = false;
         factorV = 1;
@@ -299,7 +299,7 @@ public class JuegoCtrl : MonoBehaviour
                             }
                         }
                         GameObject nuea = Instantiate(gemaOk ? this.gemaOk : this.gemaKo);
-                        nuea.transform.SetPositionAndRotation(new Vector3(xUltimasGemas, Y_CARRILES[i], 0), new Quaternion());
+                        nuea.transform.SetPositionAndRotation(new Vector3(xUltimasGemas, Y_CARRILES[i], 0), Quaternion.identity);
                         gemas.Add(nuea);
                     }
                 }

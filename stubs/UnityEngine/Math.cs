@@ -56,7 +56,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public struct Quaternion { }
+	public struct Quaternion {
+		public static Quaternion identity => new Quaternion();
+	}
 
 	public struct Color {
 		public float r, g, b, a;
