@@ -259,14 +259,14 @@ public class Juego : MonoBehaviour {
 			if(mariposaActual!=null) {
 				// Right arrow or right mouse button counts as right; left arrow or left button
 				// counts as left.
-				bool kd1=Input.GetKeyDown(KeyCode.RightArrow) || Input.GetMouseButtonDown(1);
-				bool kd0=Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetMouseButtonDown(0);
-				if(kd1 || kd0) {
-					// izq is true when the pressed side matches the butterfly's side.
-					bool izq=mariposaActual.izquierda ? kd0 : kd1;
+				bool pulsaDerecha=Input.GetKeyDown(KeyCode.RightArrow) || Input.GetMouseButtonDown(1);
+				bool pulsaIzquierda=Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetMouseButtonDown(0);
+				if(pulsaDerecha || pulsaIzquierda) {
+					// acierto is true when the pressed side matches the butterfly's side.
+					bool acierto=mariposaActual.izquierda ? pulsaIzquierda : pulsaDerecha;
 					string tiempo;
 					// Type 2 is the forbidden colour: any press on it counts as a failure.
-					if(tipoMariposa!=2 && izq) {
+					if(tipoMariposa!=2 && acierto) {
 						tiempo=FormateaTiempo(tUltimaMariposa);
 						atrapadas++;
 					} else {
@@ -286,13 +286,13 @@ public class Juego : MonoBehaviour {
 					red.SetActive(true);
 					// A catch puts the net on the butterfly; otherwise it swings at a fixed spot
 					// on the pressed side.
-					red.transform.position=izq ? 
+					red.transform.position=acierto ? 
 						new Vector3(mariposaActual.transform.position.x+.5f,mariposaActual.transform.position.y,mariposaActual.transform.position.z) 
 						: 
-						new Vector3(kd1 ? 3 : -3,1,0);
+						new Vector3(pulsaDerecha ? 3 : -3,1,0);
 					tRed=tiempoRed;
 					// Only a caught butterfly freezes; it is removed when the net timer ends.
-					if(izq) mariposaActual.Pausa(true);
+					if(acierto) mariposaActual.Pausa(true);
 				} 
 			}
 			return;
@@ -332,12 +332,12 @@ public class Juego : MonoBehaviour {
 	private string EscribePdf () {
 		pdfDocument document=new pdfDocument("Resultados","Reflejos",false);
 
-		// Landscape A4 in points, 842 by 596.
+		// Portrait A4 in points, 842 high by 596 wide.
 		pdfPage page1=document.addPage(842,596);
 		page1.addText("Resultados",40,730,predefinedFont.csHelveticaBold,26,new pdfColor(predefinedColor.csBlack));
 
 		byte[] fondo=(Resources.Load("fondo-pdf") as TextAsset).bytes;
-		// Background image at 1754x1240 pixels, scaled to fill the page.
+		// Background image 1754 pixels high by 1240 wide, scaled to fill the page.
 		page1.addImage(fondo,1754,1240,0,0,842,596);
 
 		for(int n=1;n<=4;n++) {
