@@ -281,9 +281,9 @@ public class JuegoCtrl : MonoBehaviour
                 }
             } else
             {
-                // numGemasOk counts the bad gems placed in this row. A third one is turned good,
+                // numGemasKo counts the bad gems placed in this row. A third one is turned good,
                 // so a row never fills all lanes with bad gems.
-                int numGemasOk = 0;
+                int numGemasKo = 0;
                 for (int i = 0; i < Y_CARRILES.Length; i++)
                 {
                     // Each lane gets a gem half the time, and each gem is good or bad with even
@@ -293,14 +293,14 @@ public class JuegoCtrl : MonoBehaviour
                         bool gemaOk = Random.value < 0.5;
                         if (!gemaOk)
                         {
-                            if (++numGemasOk == 3)
+                            if (++numGemasKo == 3)
                             {
                                 gemaOk = true;
                             }
                         }
-                        GameObject nuea = Instantiate(gemaOk ? this.gemaOk : this.gemaKo);
-                        nuea.transform.SetPositionAndRotation(new Vector3(xUltimasGemas, Y_CARRILES[i], 0), Quaternion.identity);
-                        gemas.Add(nuea);
+                        GameObject nuevaGema = Instantiate(gemaOk ? this.gemaOk : this.gemaKo);
+                        nuevaGema.transform.SetPositionAndRotation(new Vector3(xUltimasGemas, Y_CARRILES[i], 0), Quaternion.identity);
+                        gemas.Add(nuevaGema);
                     }
                 }
             }
