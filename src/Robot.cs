@@ -299,14 +299,14 @@ public class Robot : MonoBehaviour {
 				dirTemblor = 0;
 				
 				// Comprobar si todas las piezas del robot están colocadas
-				bool movimiento = true;
+				bool todasColocadas = true;
 				for (int i = 0; i < piezasColocadas.Length; i++) {
 					// All four pieces attached and at rest triggers the destruction sequence.
-					movimiento &= (piezasColocadas[i] && !piezasAnimadas[i]);
+					todasColocadas &= (piezasColocadas[i] && !piezasAnimadas[i]);
 				}
 				
 				// Empezar la destrucción de la construcción
-				if (movimiento) {
+				if (todasColocadas) {
 					destruccion = true;
 					tDestruccion = 0;
 				}
@@ -445,7 +445,7 @@ public class Robot : MonoBehaviour {
 				float k = -2.39f + 8f * j;
 				
 				// Desactivar piezas en caída
-				int exclude = (int)Mathf.FloorToInt(((k - 1.41f) - posInicial.y)/0.4f);
+				int exclude = Mathf.FloorToInt(((k - 1.41f) - posInicial.y)/0.4f);
 				if (exclude >= 0) {
 					for (int i = exclude; i < 15; i++) {
 						for (int j2 = 0; j2 < 3; j2++) {
