@@ -152,7 +152,7 @@ public class PlayerController : MonoBehaviour
             moveOne = false;
             moveThree = false;
             moveFour = false;
-            moveTwo = true; ;
+            moveTwo = true;
         }
 
         if (other.tag == "control3")
