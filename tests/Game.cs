@@ -10,7 +10,7 @@ using Xunit;
 static class Game {
 	public static void Open(string scene) {
 		typeof(DontDestroyOnLoad).GetField("created", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		GoToScene.isFadin = 3f;
+		GoToScene.fadeTimer = 3f;
 		Scenes.Open(scene);
 		Engine.Frame();
 	}
