@@ -342,7 +342,7 @@ public class Juego : MonoBehaviour {
 
 		for(int n=1;n<=4;n++) {
 			float tMedio=0;
-			int tr=0;
+			int numTiempos=0;
 			// Phases are laid out in a 2x2 grid: odd phases on the left, phases 1 and 2 in the top
 			// row.
 			int x=n%2>0 ? 113 : 382;
@@ -365,13 +365,13 @@ public class Juego : MonoBehaviour {
 					// The comma is turned back into a point so the time parses with the invariant
 					// culture, and only real times enter the average.
 					tMedio+=float.Parse(s.Replace(",",".").Replace("s",""),System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-					tr++;
+					numTiempos++;
 				}
 				page1.addText(str,ix,page1.height-y,predefinedFont.csHelveticaBold,14,new pdfColor(predefinedColor.csBlack));
 				y+=23;
 			}
 			// Average row under the eight entries; "x" if the phase had no valid time.
-			page1.addText(tr>0 ? FormateaTiempo(tMedio/tr).Replace("s"," s") : "x",tr>0 ? x+78 : x+95,page1.height-y,predefinedFont.csHelveticaBold,14,new pdfColor(predefinedColor.csBlack));
+			page1.addText(numTiempos>0 ? FormateaTiempo(tMedio/numTiempos).Replace("s"," s") : "x",numTiempos>0 ? x+78 : x+95,page1.height-y,predefinedFont.csHelveticaBold,14,new pdfColor(predefinedColor.csBlack));
 		}
 
 		string dataString="";
